@@ -283,8 +283,8 @@ namespace Vortex
       if (Window.ToggleFullscreenOnAltEnter)
       {
         // Either Alt key works together with Enter.
-        if ((Keyboard.IsPressedCombination(Key.LAlt, Key.Enter) ||
-             Keyboard.IsPressedCombination(Key.RAlt, Key.Enter)))
+        if ((Keyboard.IsPressedCombination(Key.LeftAlt, Key.Enter) ||
+             Keyboard.IsPressedCombination(Key.RightAlt, Key.Enter)))
         {
           Window.Fullscreen = !Window.Fullscreen;
         }

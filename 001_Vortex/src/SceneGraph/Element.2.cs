@@ -1,5 +1,4 @@
 using System;
-using Vortex.SceneGraph.Animation;
 using Vortex.Utils;
 
 namespace Vortex.SceneGraph

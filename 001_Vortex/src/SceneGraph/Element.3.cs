@@ -1,6 +1,4 @@
 using System;
-using Vortex.Geometry2D;
-using Vortex.SceneGraph.Animation;
 
 namespace Vortex.SceneGraph
 {

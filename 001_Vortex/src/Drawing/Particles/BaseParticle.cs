@@ -1,6 +1,5 @@
 using Vortex.Utils;
 using Vortex.Drawing;
-using Vortex.Drawing.Animation;
 
 namespace Vortex.Drawing.Particles
 {

@@ -1,4 +1,3 @@
-using Vortex.Geometry2D;
 using System.Drawing;
 using Vortex.Utils.Xml;
 

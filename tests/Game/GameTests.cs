@@ -1,0 +1,102 @@
+using System;
+using System.Windows.Forms;
+using Vortex;
+using Vortex.Drawing;
+using Vortex.Input;
+using Xunit;
+
+namespace Vortex.Tests.GameLoop
+{
+  /// <summary>
+  /// Runs a game as its author would, and checks the keyboard rules the loop relies on.
+  /// </summary>
+  public class GameTests
+  {
+    private class ProbeGame : Game
+    {
+      public int Loads, Updates, Renders, Unloads, DrawnLastFrame;
+      public float Clock;
+      public int FullscreenWidth;
+      public GameWindow GameWindow;
+
+      protected override void Load() { Loads++; }
+
+      protected override void Update(GameTime time)
+      {
+        Updates++;
+        GameWindow = Window;
+        Clock += time.FrameTime;
+        DrawnLastFrame = Canvas.LastFrameDrawCount;
+        if (Updates == 2)
+        {
+          Window.Keyboard.HandleKeyDown((int)Key.LeftAlt);
+          Window.Keyboard.HandleKeyDown((int)Key.Enter);
+        }
+        if (Updates == 5) FullscreenWidth = Window.Fullscreen ? Window.Width : -1;
+        if (Updates == 10) Terminate();
+      }
+
+      protected override void Render(Canvas2D canvas)
+      {
+        Renders++;
+        canvas.DrawRect(new Rect(10, 10, 20, 20), ColorU.White);
+      }
+
+      protected override void Unload() { Unloads++; }
+    }
+
+    [Fact]
+    public void RunsFramesUntilTerminatedAndReleasesEverything()
+    {
+      ProbeGame game = new ProbeGame();
+      try
+      {
+        game.Run();
+        Assert.Equal(1, game.Loads);
+        Assert.Equal(10, game.Updates);
+        Assert.Equal(10, game.Renders);
+        Assert.Equal(1, game.Unloads);
+        Assert.True(game.Clock > 0);
+        // The rectangle and the FPS line of the frame before.
+        Assert.Equal(2, game.DrawnLastFrame);
+        // Alt+Enter went fullscreen and the device followed the screen's size.
+        Assert.Equal(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width, game.FullscreenWidth);
+        Assert.True(game.GameWindow.IsClosed);
+      }
+      finally
+      {
+        game.Dispose();
+      }
+      // The singleton slot is free again.
+      new ProbeGame().Dispose();
+    }
+
+    [Fact]
+    public void KeyCountsAsPressedOnceAndCombinationsNeedBothKeys()
+    {
+      GameKeyboardDevice keyboard = new GameKeyboardDevice();
+      keyboard.HandleKeyDown((int)Key.F12);
+      keyboard.Update();
+      Assert.True(keyboard.IsPressed(Key.F12));
+
+      // A held key repeats its key-down but is not pressed again.
+      keyboard.HandleKeyDown((int)Key.F12);
+      keyboard.Update();
+      Assert.True(keyboard.IsDown(Key.F12));
+      Assert.False(keyboard.IsPressed(Key.F12));
+
+      keyboard.HandleKeyDown((int)Key.Enter);
+      keyboard.Update();
+      Assert.False(keyboard.IsPressedCombination(Key.LeftAlt, Key.Enter));
+
+      keyboard.HandleKeyDown(GameKeyboardDevice.ToVirtualKey(Keys.Menu));
+      keyboard.Update();
+      Assert.True(keyboard.IsPressedCombination(Key.LeftAlt, Key.Enter));
+      keyboard.Update();
+      Assert.False(keyboard.IsPressedCombination(Key.LeftAlt, Key.Enter));
+
+      keyboard.HandleKeyUp((int)Key.Enter);
+      Assert.False(keyboard.IsDown(Key.Enter));
+    }
+  }
+}

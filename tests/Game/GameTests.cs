@@ -33,7 +33,8 @@ namespace Vortex.Tests.GameLoop
           Window.Keyboard.HandleKeyDown((int)Key.Enter);
         }
         if (Updates == 5) FullscreenWidth = Window.Fullscreen ? Window.Width : -1;
-        if (Updates == 10) Terminate();
+        // Closing the window ends the loop after this frame.
+        if (Updates == 10) ((Form)Control.FromHandle(Window.Handle)).Close();
       }
 
       protected override void Render(Canvas2D canvas)
@@ -46,7 +47,7 @@ namespace Vortex.Tests.GameLoop
     }
 
     [Fact]
-    public void RunsFramesUntilTerminatedAndReleasesEverything()
+    public void RunsFramesUntilTheWindowClosesAndReleasesEverything()
     {
       ProbeGame game = new ProbeGame();
       try

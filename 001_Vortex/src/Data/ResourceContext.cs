@@ -60,7 +60,7 @@ namespace Vortex.Data
 
             if (unloadCounter == 0)
             {
-                Debug.Warning("Resource.Context.Unload('{0}') didn't process any value");
+                Debug.Warning("Resource.Context.Unload('{0}') didn't process any value", fileName);
             }
         }
 

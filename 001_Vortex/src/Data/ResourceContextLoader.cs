@@ -282,7 +282,7 @@ namespace Vortex.Data
 		{
 			if (node.Attributes.Contains(Constants.NAME_ATTRIBUTE) && (node.Attributes.Count == 1))
 			{
-				String objName = node.Attributes[Constants.ID_ATTRIBUTE];
+				String objName = node.Attributes[Constants.NAME_ATTRIBUTE];
 				
 				if (SecurityHelper.IsValidObjectId(objName))
 				{

@@ -129,14 +129,6 @@ namespace Vortex
         oldBuffer.Dispose();
       }
     }
-
-    /// <summary>
-    /// The back buffer, as the last Present showed it or as it is being drawn.
-    /// </summary>
-    internal Bitmap BackBuffer
-    {
-      get { return m_BackBuffer; }
-    }
     #endregion
 
     #region Data members

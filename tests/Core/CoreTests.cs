@@ -15,7 +15,7 @@ namespace Vortex.Tests.Core
     {
         private class Target
         {
-            public int Count;
+            public int Count = 0;
         }
 
         [Fact]

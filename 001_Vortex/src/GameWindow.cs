@@ -166,9 +166,13 @@ namespace Vortex
       get { return m_MustReset; }
     }
 
+    /// <summary>
+    /// The form itself has the focus: under Mono, ContainsFocus stays true while another
+    /// program's window has it.
+    /// </summary>
     public bool Focused
     {
-      get { return !m_Form.IsDisposed && m_Form.ContainsFocus; }
+      get { return !m_Form.IsDisposed && m_Form.Focused; }
     }
 
     internal bool IsClosed

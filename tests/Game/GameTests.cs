@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Windows.Forms;
 using Vortex;
 using Vortex.Drawing;
@@ -70,6 +71,59 @@ namespace Vortex.Tests.GameLoop
       }
       // The singleton slot is free again.
       new ProbeGame().Dispose();
+    }
+
+    /// <summary>
+    /// Its first frame shows a second form, which takes the focus; half a second later the focus
+    /// comes back, and half a second after that the game window is closed.
+    /// </summary>
+    private class FocusProbeGame : Game
+    {
+      public int UpdatesAway, UpdatesBack;
+      public float Clock;
+      public Stopwatch Wall = new Stopwatch();
+      private Form m_Other;
+
+      protected override void Update(GameTime time)
+      {
+        if (m_Other == null)
+        {
+          Form game = (Form)Control.FromHandle(Window.Handle);
+          m_Other = new Form();
+          m_Other.Show();
+          Timer timer = new Timer { Interval = 500 };
+          timer.Tick += (sender, e) =>
+          {
+            if (m_Other.IsDisposed) { timer.Dispose(); game.Close(); }
+            else { m_Other.Close(); game.Focus(); }
+          };
+          timer.Start();
+          Wall.Start();
+          return;
+        }
+        Clock += time.FrameTime;
+        if (m_Other.IsDisposed) UpdatesBack++; else UpdatesAway++;
+      }
+    }
+
+    [Fact]
+    public void LosingTheFocusStopsFramesAndTheClock()
+    {
+      FocusProbeGame game = new FocusProbeGame();
+      try
+      {
+        game.Run();
+        game.Wall.Stop();
+        // The focus may reach the second form one frame late.
+        Assert.True(game.UpdatesAway <= 1);
+        Assert.True(game.UpdatesBack > 10);
+        // The half second away is in no frame's time.
+        Assert.True(game.Wall.Elapsed.TotalSeconds - game.Clock > 0.4);
+      }
+      finally
+      {
+        game.Dispose();
+      }
     }
 
     [Fact]

@@ -157,10 +157,15 @@ namespace Vortex.Tests.Data
                 context.Add("ns:a", "inner");
                 context.Add("b", "only-outer");
                 context.Add("list", new List<int> { 4, 5, 6 });
+                context.Add("grid", new List<List<int>> { new List<int> { 1 }, new List<int> { 2, 3 } });
+                context.Add("unlabelled", new TestBox(1, DayOfWeek.Monday));
 
                 Assert.Equal("inner", context.ResolveExpression(typeof(string), "ns:", "${a}", false));
                 Assert.Equal("only-outer", context.ResolveExpression(typeof(string), "ns:", "${b}", false));
                 Assert.Equal(5, context.Resolve<int>("list[1]"));
+                Assert.Equal(3, context.Resolve<int>("grid[1][1]"));
+                Assert.Null(context.Resolve<string>("unlabelled.Label"));
+                Assert.Throws<ResourceContextExpressionException>(() => context.ResolveExpression(typeof(int), "", "${unlabelled.Label.Length}", false));
                 Assert.Equal(DayOfWeek.Friday, context.ResolveExpression(typeof(DayOfWeek), "", "friday", false));
                 Assert.Equal(3f, ((Rect)context.ResolveExpression(typeof(Rect), "", "1, 2, 3, 4", false)).Right);
             }

@@ -234,7 +234,7 @@ namespace Vortex.Core
     /// </summary>
     public bool Equals(State<StateType> state)
     {
-      return this.Value.Equals(state.Value);
+      return state != null && this.Value.Equals(state.Value);
     }
 
     public override int GetHashCode()

@@ -21,7 +21,7 @@ namespace Vortex.Data
         /// </summary>
         public static string PRIMARYOBJECTID_PATTERN = @"^([A-Za-z_][A-Za-z0-9_]*([:][A-Za-z_][A-Za-z0-9_]*)*)";
         public static string PROPERTY_PATTERN = @"^\.([A-Za-z_][A-Za-z0-9_]*)";
-        public static string INDEXER_PATTERN = @"^\[(.+)\]";
+        public static string INDEXER_PATTERN = @"^\[(.+?)\]";
 
         /// <summary>
         /// Retrieves either value from inner element text or from attribute `value`
@@ -169,7 +169,7 @@ namespace Vortex.Data
                 {
                     if (name.EndsWith(suffix))
                     {
-                        name = name.Replace(suffix, "");
+                        name = name.Substring(0, name.Length - suffix.Length);
                         break;
                     }
                 }

@@ -203,7 +203,8 @@ namespace Vortex.Data
             }
 
             // The expression is always treated as a reference, and silent is set. An unknown
-            // primary id therefore gives null, while a bad property, indexer or type still throws.
+            // primary id, or a null link in the chain, therefore gives null, while a bad property,
+            // indexer or type still throws.
             return ResolveExpression(targetType, "", contextExpression, true, true);
         }
 
@@ -362,14 +363,20 @@ namespace Vortex.Data
                 }
 
                 // Each pass consumes one property or indexer step and returns the rest of the
-                // text, until nothing is left.
+                // text, until nothing is left. A null before the end of the chain is treated as
+                // an unknown primary object; a null at its end is the result.
                 while (!String.IsNullOrEmpty(expressionBody))
                 {
+                    if (result == null)
+                    {
+                        if (silent) return null;
+                        throw new ResourceContextExpressionException("Reference expression '{0}' holds null before '{1}'", dynExpressionBody, expressionBody);
+                    }
                     result = ResolveExpressionProperty(result, expressionBody, out expressionBody);
                 }
 
                 // The type check applies to the end of the chain, not to the primary object.
-                if (!type.IsAssignableFrom(result.GetType()))
+                if (result != null && !type.IsAssignableFrom(result.GetType()))
                 {
                     throw new ResourceContextExpressionException("Reference expression '{0}' is resolved, but result object type '{1}' is not assignable to required '{2}'.",
                                                                  dynExpressionBody, result.GetType().FullName, type.FullName);

@@ -88,14 +88,14 @@ namespace Vortex.Tests.GameLoop
       {
         if (m_Other == null)
         {
-          Form game = (Form)Control.FromHandle(Window.Handle);
+          Form gameForm = (Form)Control.FromHandle(Window.Handle);
           m_Other = new Form();
           m_Other.Show();
           Timer timer = new Timer { Interval = 500 };
           timer.Tick += (sender, e) =>
           {
-            if (m_Other.IsDisposed) { timer.Dispose(); game.Close(); }
-            else { m_Other.Close(); game.Focus(); }
+            if (m_Other.IsDisposed) { timer.Dispose(); gameForm.Close(); }
+            else { m_Other.Close(); gameForm.Focus(); }
           };
           timer.Start();
           Wall.Start();

@@ -10,11 +10,11 @@ namespace Vortex.Data
     /// <summary>
     /// Check if member has at least one custom attribute of the specified type
     /// </summary>
-    public static bool HasAttribute<AttributeType>(MemberInfo method)
+    public static bool HasAttribute<AttributeType>(MemberInfo member)
     {
       // Matches subclasses of AttributeType too. Attributes inherited from base members are not
       // examined.
-      object[] attributes = method.GetCustomAttributes(false);
+      object[] attributes = member.GetCustomAttributes(false);
       foreach (object attr in attributes) 
       {
         if (typeof(AttributeType).IsInstanceOfType(attr))
@@ -29,10 +29,10 @@ namespace Vortex.Data
     /// <summary>
     /// Check if member has one (and only one) custom attribute of the specified type
     /// </summary>
-    public static bool HasSingleAttribute<AttributeType>(MemberInfo method)
+    public static bool HasSingleAttribute<AttributeType>(MemberInfo member)
     {
       // True only for exactly one attribute declared directly on the member.
-      object[] attributes = method.GetCustomAttributes(typeof(AttributeType), false);
+      object[] attributes = member.GetCustomAttributes(typeof(AttributeType), false);
       return (attributes.Length == 1 && typeof(AttributeType).IsInstanceOfType(attributes[0]));
     }
 

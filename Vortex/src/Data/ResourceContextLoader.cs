@@ -593,10 +593,10 @@ namespace Vortex.Data
 		private object ResolveExpression(Type type, String originalExpression, Boolean forceRef)
 		{			
 			// resolving imported constants
-			string resolvedExting = ConstantMap.ResolveConstants(originalExpression);
+			string resolvedExpression = ConstantMap.ResolveConstants(originalExpression);
 			
 			// resolving expression
-			return m_Context.ResolveExpression(type, NamespacePath, resolvedExting, forceRef);
+			return m_Context.ResolveExpression(type, NamespacePath, resolvedExpression, forceRef);
 		}
 		
 		#endregion

@@ -219,8 +219,8 @@ namespace Vortex.SceneGraph
                 RaiseMouseEvent(m_CapturedElement, MouseEventType.Click, m_CaptureButton, true);
 
             m_CapturedElement = null;
-            // Resetting to 0 keeps later button-up events from matching Left or Right.
-            m_CaptureButton = 0;
+            // Resetting to None keeps later button-up events from matching Left or Right.
+            m_CaptureButton = MouseButton.None;
         }
 
         private void RaiseKeyboardEvent(Element originalTarget, KeyboardEventType eventType, VirtualKey key, char charCode, bool bubbleEvents)
@@ -273,13 +273,12 @@ namespace Vortex.SceneGraph
 
         private ModificationKeys GetCurrentModKeys()
         {
-            ModificationKeys modKeys = ((Mouse.LeftDown ? ModificationKeys.LeftMouseButton : 0) |
+            return ((Mouse.LeftDown ? ModificationKeys.LeftMouseButton : 0) |
                 (Mouse.RightDown ? ModificationKeys.RightMouseButton : 0) |
                 (Mouse.MiddleDown ? ModificationKeys.MiddleMouseButton : 0) |
                 ((Keyboard.IsDown(Key.LeftControl) || Keyboard.IsDown(Key.RightControl)) ? ModificationKeys.CtrlButton : 0) |
                 ((Keyboard.IsDown(Key.LeftShift) || Keyboard.IsDown(Key.RightShift)) ? ModificationKeys.ShiftButton : 0) |
                 ((Keyboard.IsDown(Key.LeftAlt) || Keyboard.IsDown(Key.RightAlt)) ? ModificationKeys.AltButton : 0));
-            return modKeys;
         }
 
         #endregion
